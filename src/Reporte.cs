@@ -1,12 +1,13 @@
-using MigraDoc.Rendering;
+using MigraDocCore.Rendering;
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Security.Policy;
 using System.Text.RegularExpressions;
-using MigraDoc.DocumentObjectModel;
-using MigraDoc.DocumentObjectModel.Tables;
+using MigraDocCore.DocumentObjectModel;
+using MigraDocCore.DocumentObjectModel.Tables;
+using Orientation = MigraDocCore.DocumentObjectModel.Orientation;
 using System.Windows.Forms;
 
 namespace Backup_GARMENIX
