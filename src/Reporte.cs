@@ -190,8 +190,15 @@ namespace Backup_GARMENIX
             }
 
 
-            // This opens the file with the system's default PDF viewer.
-            Process.Start(fileName);
+            // This opens the file with the system's default PDF viewer (through xdg-open on Unix).
+            if (Environment.OSVersion.Platform == PlatformID.Unix)
+            {
+                Process.Start("xdg-open", "\"" + fileName + "\"");
+            }
+            else
+            {
+                Process.Start(fileName);
+            }
 
 
         }
