@@ -147,6 +147,8 @@ namespace Backup_GARMENIX
                 //busca todos los archivos con extension pdf y busca el siguiente nombre de pdf disponible
 
                 FileInfo[] filesPDF = root.GetFiles("*.pdf");
+                // GetFiles returns names in directory order; sorting by length, then by name, puts _2 before _10.
+                Array.Sort(filesPDF, (a, b) => a.Name.Length == b.Name.Length ? string.CompareOrdinal(a.Name, b.Name) : a.Name.Length - b.Name.Length);
 
                 foreach (FileInfo file in filesPDF)
                 {
@@ -159,8 +161,8 @@ namespace Backup_GARMENIX
                     }
                     nombreExt = existente[1].Split('.');
                     short numero;
-                    // The number advances only when a file carries exactly the current candidate,
-                    // so files _1 and _2 for today give 3.
+                    // The number advances only when a file carries exactly the current candidate;
+                    // in sorted order, files _1 and _2 for today give 3.
                     if (existente[0] == "Reporte " + resultString && short.TryParse(nombreExt[0], out numero) && numero == num1)
                     {
                         num1++;

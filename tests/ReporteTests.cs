@@ -41,18 +41,34 @@ namespace Backup_GARMENIX
             }
         }
 
-        [Fact]
-        public void GeneratePDFSavesLandscapeReportAndOpensIt()
+        static string NewFolder()
         {
             string folder = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString());
             Directory.CreateDirectory(folder);
-            string log = folder + ".log";
-            Environment.SetEnvironmentVariable("XDG_OPEN_LOG", log);
+            Environment.SetEnvironmentVariable("XDG_OPEN_LOG", folder + ".log");
             CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
+            return folder;
+        }
 
+        static void Generate(string folder)
+        {
             Reporte.generatePDF(new List<Table> { Reporte.createTable(new List<string[]> { new[] { "Add", "ana", "a.txt", "10:00" } }) }, folder);
+        }
 
-            string fileName = folder + "/Reporte " + DateTime.Now.ToString("MM-dd-yyyy") + "_1.pdf";
+        static string Today()
+        {
+            return "Reporte " + DateTime.Now.ToString("MM-dd-yyyy");
+        }
+
+        [Fact]
+        public void GeneratePDFSavesLandscapeReportAndOpensIt()
+        {
+            string folder = NewFolder();
+            string log = folder + ".log";
+
+            Generate(folder);
+
+            string fileName = folder + "/" + Today() + "_1.pdf";
             PdfDocument pdf = PdfReader.Open(fileName, PdfDocumentOpenMode.Import);
             Assert.Equal(1, pdf.PageCount);
             Assert.True(pdf.Pages[0].Width > pdf.Pages[0].Height);
@@ -63,6 +79,29 @@ namespace Backup_GARMENIX
                 handed = File.Exists(log) ? File.ReadAllText(log).Trim() : "";
             }
             Assert.Equal(fileName, handed);
+        }
+
+        [Fact]
+        public void GeneratePDFTakesFirstFreeNumberAndKeepsOtherFiles()
+        {
+            string folder = NewFolder();
+            List<string> names = new List<string> { "notas.pdf", Today() + "_x.pdf" };
+            for (int n = 1; n <= 10; n++)
+            {
+                names.Add(Today() + "_" + n + ".pdf");
+            }
+            foreach (string name in names)
+            {
+                File.WriteAllText(Path.Combine(folder, name), name);
+            }
+
+            Generate(folder);
+
+            Assert.True(File.Exists(Path.Combine(folder, Today() + "_11.pdf")));
+            foreach (string name in names)
+            {
+                Assert.Equal(name, File.ReadAllText(Path.Combine(folder, name)));
+            }
         }
     }
 }
