@@ -189,6 +189,7 @@ namespace Backup_GARMENIX
             catch(Exception e1)
             {
                 MessageBox.Show(e1.Message);
+                return;
             }
 
 
