@@ -113,9 +113,7 @@ namespace Backup_GARMENIX
             ///////////////////////////////////////////////
             foreach (Table table in listOfTables)
             {
-                Table tableTest = new Table();
-                tableTest = table;
-                section.Add(tableTest);
+                section.Add(table);
             }
 
             // Create a renderer and prepare (=layout) the document
