@@ -133,7 +133,7 @@ namespace Backup_GARMENIX
 
             string[] existente;
             string[] nombreExt;
-            short num1 = 1;
+            short siguiente = 1;
 
             //declaracion de directorio inicial
 
@@ -161,9 +161,9 @@ namespace Backup_GARMENIX
                     short numero;
                     // The number advances only when a file carries exactly the current candidate;
                     // in sorted order, files _1 and _2 for today give 3.
-                    if (existente[0] == "Reporte " + resultString && short.TryParse(nombreExt[0], out numero) && numero == num1)
+                    if (existente[0] == "Reporte " + resultString && short.TryParse(nombreExt[0], out numero) && numero == siguiente)
                     {
-                        num1++;
+                        siguiente++;
                     }
 
                 }
@@ -178,7 +178,7 @@ namespace Backup_GARMENIX
 
             //guardado y abertura automatica de archivo generado
 
-            string fileName = string.Format("{0}/Reporte {1}_{2}.pdf", path, resultString, num1);
+            string fileName = string.Format("{0}/Reporte {1}_{2}.pdf", path, resultString, siguiente);
             try
             {
                 
